@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class StickLeft : MonoBehaviour
+{
+	
+	public GameObject Stick;
+	public GameObject batObj;
+	public Bat bat;
+	private StickIdle StickInfo;
+	
+	void Start ()
+	{
+		Stick = GameObject.Find ("Control Idle");
+		StickInfo = Stick.GetComponent<StickIdle> ();
+		batObj = GameObject.FindGameObjectWithTag ("bat");
+		bat = batObj.GetComponent<Bat> ();
+		
+		
+	}
+	
+	void Update ()
+	{
+	
+	}
+	
+	public void Press ()
+	{
+		bat.direction = Bat.move.left;
+		StickInfo.stickMove = StickIdle.direction.left;
+	}
+	public void PressExit ()
+	{
+		bat.direction = Bat.move.idle;
+		StickInfo.stickMove = StickIdle.direction.idle;
+	}
+}
