@@ -281,7 +281,7 @@ public class GameControl : MonoBehaviour {
 			StickIdle InternetExplorer = GameObject.Find("Control Idle").GetComponent<StickIdle>();
 			LevelTextObj = GameObject.Find("Level Text");
 			
-			if(InternetExplorer.stickMove == StickIdle.direction.neutral) {
+			if(InternetExplorer.stickMove == StickIdle.direction.idle) {
 					tapLeft = false;
 					tapRight = false;
 			}

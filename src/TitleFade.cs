@@ -18,7 +18,7 @@ public class TitleFade : MonoBehaviour
 	void FixedUpdate ()
 	{
 		//fade the title in
-		if (ControlInfo.state == GameControl.gameState.title) {
+		if (ControlInfo.state == GameControl.gameState.titles) {
 			fadeValue = Mathf.Lerp (0.0f, 1.0f, Time.time * 0.5f);
 			
 			background.color = new Color (fadeValue, fadeValue, fadeValue);
