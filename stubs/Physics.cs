@@ -44,11 +44,12 @@ namespace UnityEngine {
 				r.transform.position += r.velocity * Time.deltaTime;
 			}
 			Collider[] all = Object.FindObjectsOfType<Collider>();
+			Bounds[] box = all.Select(c => c.bounds).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++) {
 				for (int j = i + 1; j < all.Length; j++) {
 					Collider a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && Overlap(a.bounds, b.bounds)) {
+					if ((a.isTrigger || b.isTrigger) && Overlap(box[i], box[j])) {
 						now.Add((a, b));
 						if (!touching.Contains((a, b))) {
 							Enter(a, b);
