@@ -29,10 +29,6 @@ public static class Program {
 	static AudioSource Sound (string name) {
 		return new GameObject(name).AddComponent<AudioSource>();
 	}
-	static GameObject Prefab (GameObject g) {
-		Engine.Prefab(g);
-		return g;
-	}
 	static GameObject Moving (GameObject g, float z) {
 		g.GetComponent<Collider>().isTrigger = true;
 		g.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, z);
@@ -94,8 +90,8 @@ public static class Program {
 		GameObject board = new GameObject("Score Board");
 		Text score = Words("Score");
 		score.transform.parent = board.transform;
-		score.gameObject.AddComponent<Score>().BatIconAsset = Prefab(new GameObject("Bat Icon"));
-		control.ScoreAsset = Prefab(board);
+		score.gameObject.AddComponent<Score>().BatIconAsset = Engine.Prefab(new GameObject("Bat Icon"));
+		control.ScoreAsset = Engine.Prefab(board);
 		GameObject selector = new GameObject("Level Selector");
 		for (int i = 1; i <= 12; i++) {
 			GameObject button = Thing("Level " + i, 2f * ((i - 1) % 4) - 3f, 2f + 1.5f * ((i - 1) / 4), 1.5f, 1f, "levelbutton");
@@ -107,20 +103,20 @@ public static class Program {
 			info.SpriteSelected = new Sprite();
 			button.transform.parent = selector.transform;
 		}
-		control.LevelSelectorAsset = Prefab(selector);
+		control.LevelSelectorAsset = Engine.Prefab(selector);
 		GameObject capsules = new GameObject("Token Capsules");
 		capsules.AddComponent<MeshRenderer>();
 		capsules.AddComponent<InstructionCapsules>();
-		control.TokenCapsules = Prefab(capsules);
-		control.BrixTitleAsset = Prefab(new GameObject("BRIX Title"));
-		control.laserBatAsset = Prefab(Moving(Thing("Laser Capsule", 0, 0, 0.6f, 0.3f, "capsule"), -3f));
-		batInfo.BallAsset = Prefab(Moving(Thing("Ball", 0, 0, 0.3f, 0.3f, "ball"), 0f));
+		control.TokenCapsules = Engine.Prefab(capsules);
+		control.BrixTitleAsset = Engine.Prefab(new GameObject("BRIX Title"));
+		control.laserBatAsset = Engine.Prefab(Moving(Thing("Laser Capsule", 0, 0, 0.6f, 0.3f, "capsule"), -3f));
+		batInfo.BallAsset = Engine.Prefab(Moving(Thing("Ball", 0, 0, 0.3f, 0.3f, "ball"), 0f));
 		batInfo.BallAsset.AddComponent<Ball>();
 		AudioSource brix = Sound("Brix");
-		Prefab(brix.gameObject);
+		Engine.Prefab(brix.gameObject);
 		GameObject laser = Moving(Thing("Laser", 0, 0, 0.1f, 0.4f, "laser"), 0f);
 		laser.AddComponent<Laser>().sfxBrix = brix;
-		batInfo.LaserAsset = Prefab(laser);
+		batInfo.LaserAsset = Engine.Prefab(laser);
 
 		for (int i = 1; i <= 12; i++) SceneManager.scenes[i] = Level;
 		return control;

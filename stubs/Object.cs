@@ -154,9 +154,10 @@ namespace UnityEngine {
 		}
 
 		// keeps an object and its children out of the running scene: their scripts run only in clones
-		public static void Prefab (GameObject g) {
+		public static GameObject Prefab (GameObject g) {
 			scene.Remove(g);
 			foreach (Transform child in g.transform.children) Prefab(child.gameObject);
+			return g;
 		}
 
 		public static void Frame (float seconds) {
