@@ -11,9 +11,11 @@ using Object = UnityEngine.Object;
 
 public static class Program {
 	public const float frame = 0.02f;
+	// the layer of what a finger presses: the touch controls' mask takes it alone
+	const int touchLayer = 8;
 
-	static GameObject Thing (string name, float x, float z, float width = 0f, float depth = 0f, string tag = "Untagged") {
-		GameObject g = new GameObject(name) { tag = tag };
+	static GameObject Thing (string name, float x, float z, float width = 0f, float depth = 0f, string tag = "Untagged", int layer = 0) {
+		GameObject g = new GameObject(name) { tag = tag, layer = layer };
 		g.transform.position = new Vector3(x, 0, z);
 		if (width > 0f) g.AddComponent<BoxCollider>().size = new Vector3(width, 1, depth);
 		return g;
@@ -34,10 +36,9 @@ public static class Program {
 		g.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, z);
 		return g;
 	}
-	// a touch zone on the bat, above it, moving with it
+	// a touch zone lying on the bat, moving with it
 	static GameObject Zone (GameObject bat, string name, float x) {
-		GameObject zone = Thing(name, x, 0.5f, 0.5f, 0.3f);
-		zone.transform.position += new Vector3(0, 0.5f, 0);
+		GameObject zone = Thing(name, x, 0.5f, 0.5f, 0.3f, layer: touchLayer);
 		zone.transform.parent = bat.transform;
 		return zone;
 	}
@@ -46,9 +47,10 @@ public static class Program {
 	public static GameControl Build () {
 		Engine.Reset();
 		GameObject camera = new GameObject("Camera");
+		camera.transform.position = new Vector3(0, 10, 0);
 		camera.AddComponent<Camera>();
 		GameControl control = camera.AddComponent<GameControl>();
-		camera.AddComponent<TouchControls>();
+		camera.AddComponent<TouchControls>().touchInputMask = 1 << touchLayer;
 		Words("Text");
 		Words("Level Text").gameObject.AddComponent<LevelText>().CameraObj = camera;
 		GameObject timer = Words("Timer").gameObject;
@@ -68,11 +70,11 @@ public static class Program {
 		control.sfxSelected = Sound("Selected");
 
 		// the controls, below the play field
-		Thing("Control Idle", -2, -2, 1, 1).AddComponent<StickIdle>().ArcadeStick = new GameObject("Arcade Stick");
-		Thing("Control Left", -3, -2, 1, 1).AddComponent<StickLeft>();
-		Thing("Control Right", -1, -2, 1, 1).AddComponent<StickRight>();
-		Thing("Button Fire", 2, -2, 1, 1).AddComponent<ButtonFire>();
-		Thing("Button Start", 3.5f, -2, 1, 1).AddComponent<ButtonStart>();
+		Thing("Control Idle", -2, -2, 1, 1, layer: touchLayer).AddComponent<StickIdle>().ArcadeStick = new GameObject("Arcade Stick");
+		Thing("Control Left", -3, -2, 1, 1, layer: touchLayer).AddComponent<StickLeft>();
+		Thing("Control Right", -1, -2, 1, 1, layer: touchLayer).AddComponent<StickRight>();
+		Thing("Button Fire", 2, -2, 1, 1, layer: touchLayer).AddComponent<ButtonFire>();
+		Thing("Button Start", 3.5f, -2, 1, 1, layer: touchLayer).AddComponent<ButtonStart>();
 
 		// the play field: x from -4.25 to 4.25, z up to 11.25
 		Thing("Wall", -4.5f, 5, 0.5f, 13, "wall");
@@ -94,7 +96,7 @@ public static class Program {
 		control.ScoreAsset = Engine.Prefab(board);
 		GameObject selector = new GameObject("Level Selector");
 		for (int i = 1; i <= 12; i++) {
-			GameObject button = Thing("Level " + i, 2f * ((i - 1) % 4) - 3f, 2f + 1.5f * ((i - 1) / 4), 1.5f, 1f, "levelbutton");
+			GameObject button = Thing("Level " + i, 2f * ((i - 1) % 4) - 3f, 2f + 1.5f * ((i - 1) / 4), 1.5f, 1f, "levelbutton", touchLayer);
 			button.AddComponent<SpriteRenderer>().sprite = new Sprite();
 			LevelButton info = button.AddComponent<LevelButton>();
 			info.Level = i;

@@ -22,13 +22,13 @@ public class TouchControls : MonoBehaviour
 				// are we pressing the buttons
 				if (Input.GetTouch (X).phase == TouchPhase.Began) {
 					RaycastHit hit;
-					if (Physics.Raycast (ray, out hit, touchInputMask)) {
+					if (Physics.Raycast (ray, out hit, Mathf.Infinity, touchInputMask)) {
 						colliderObj = hit.transform.gameObject;
 					}
-					if (colliderObj.tag == "levelbutton") {
+					if (colliderObj != null && colliderObj.tag == "levelbutton") {
 						colliderObj.GetComponent<LevelButton> ().Press ();
 					}
-					switch (colliderObj.name) {
+					if (colliderObj != null) switch (colliderObj.name) {
 						case "Bat Left":
 							colliderObj.GetComponent<BatLeft> ().Press ();
 							break;
@@ -57,10 +57,10 @@ public class TouchControls : MonoBehaviour
 				if ((Input.GetTouch (X).phase == TouchPhase.Moved) || (Input.GetTouch (X).phase == TouchPhase.Stationary)) {
 					RaycastHit hit;
 					
-					if (Physics.Raycast (ray, out hit, touchInputMask)) {
+					if (Physics.Raycast (ray, out hit, Mathf.Infinity, touchInputMask)) {
 						GameObject newColliderObj = hit.transform.gameObject;
 						if (newColliderObj != colliderObj) {
-							switch (colliderObj.name) {
+							if (colliderObj != null) switch (colliderObj.name) {
 								case "Bat Left":
 									colliderObj.GetComponent<BatLeft> ().PressExit ();
 									break;
@@ -107,7 +107,7 @@ public class TouchControls : MonoBehaviour
 
 				// press and hold
 				
-				switch (colliderObj.name) {
+				if (colliderObj != null) switch (colliderObj.name) {
 				
 					case "Bat Left":
 						colliderObj.GetComponent<BatLeft> ().Press ();
@@ -130,9 +130,9 @@ public class TouchControls : MonoBehaviour
 				if ((Input.GetTouch (X).phase == TouchPhase.Ended) || (Input.GetTouch (X).phase == TouchPhase.Canceled)) {
 					RaycastHit hit;
 					
-					if (Physics.Raycast (ray, out hit, touchInputMask)) {
+					if (Physics.Raycast (ray, out hit, Mathf.Infinity, touchInputMask)) {
 						
-						switch (colliderObj.name) {
+						if (colliderObj != null) switch (colliderObj.name) {
 					
 							case "Bat Left":
 								colliderObj.GetComponent<BatLeft> ().PressExit ();

@@ -34,7 +34,7 @@ namespace UnityEngine {
 			return original is GameObject ? copy as T : copy.GetComponent<T>();
 		}
 		static GameObject Clone (GameObject source) {
-			GameObject copy = new GameObject(source.name) { tag = source.tag };
+			GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
 			copy.transform.localScale = source.transform.localScale;
 			foreach (Component c in source.components) {
 				Component k = (Component)Activator.CreateInstance(c.GetType());
@@ -65,6 +65,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public string tag = "Untagged";
+		public int layer;
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
 

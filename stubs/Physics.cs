@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: box colliders, rigidbodies, touch input and the camera's rays, plainly, for BRIX.
-// The camera looks straight down (-y) on the x-z play field: a screen point (x, y) is the ray down through world (x, z).
+// The camera looks straight down (-y) on the x-z play field: a screen point (x, y) is the ray down from the camera's height through world (x, z).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,6 +25,13 @@ namespace UnityEngine {
 	}
 
 	public struct LayerMask {
+		int mask;
+		public static implicit operator int (LayerMask m) {
+			return m.mask;
+		}
+		public static implicit operator LayerMask (int mask) {
+			return new LayerMask { mask = mask };
+		}
 	}
 
 	public struct Ray {
@@ -68,10 +75,11 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in c.gameObject.components.OfType<MonoBehaviour>().ToArray()) Engine.Call(b, "OnTriggerEnter", other);
 		}
 
-		// the nearest collider that the ray passes through
-		public static bool Raycast (Ray ray, out RaycastHit hit, LayerMask mask) {
+		// the nearest collider on the mask's layers that the ray meets within maxDistance
+		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = -1) {
 			Collider c = Object.FindObjectsOfType<Collider>()
 				.Where(k => Mathf.Abs(ray.origin.x - k.bounds.center.x) <= k.bounds.extents.x && Mathf.Abs(ray.origin.z - k.bounds.center.z) <= k.bounds.extents.z)
+				.Where(k => (layerMask & 1 << k.gameObject.layer) != 0 && ray.origin.y - k.bounds.center.y - k.bounds.extents.y <= maxDistance)
 				.OrderByDescending(k => k.bounds.center.y + k.bounds.extents.y).FirstOrDefault();
 			hit = new RaycastHit { transform = c?.transform };
 			return c != null;
@@ -83,7 +91,7 @@ namespace UnityEngine {
 			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(); }
 		}
 		public Ray ScreenPointToRay (Vector2 point) {
-			return new Ray { origin = new Vector3(point.x, 0, point.y) };
+			return new Ray { origin = new Vector3(point.x, transform.position.y, point.y) };
 		}
 	}
 

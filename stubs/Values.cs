@@ -52,6 +52,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Infinity = float.PositiveInfinity;
 		public static float Lerp (float a, float b, float t) {
 			return a + (b - a) * Math.Clamp(t, 0f, 1f);
 		}

@@ -68,6 +68,15 @@ public class GameTests {
 		for (int i = 0; i < 3; i++) Program.Touch("Control Right", 0.3f);
 		Program.Wait(0.1f);
 		Assert.Equal("LEVEL SELECT\n\n???????\nRECORD TIME - ?:??", Shown("Level Text"));
+
+		// a finger that lands on nothing and slides onto the joystick moves it too
+		Input.touches = new Touch[] { new Touch { position = new Vector2(0, -5), phase = TouchPhase.Began } };
+		Engine.Frame(Program.frame);
+		Input.touches[0] = new Touch { position = new Vector2(-3, -2), phase = TouchPhase.Moved };
+		Program.Wait(0.3f);
+		Input.touches = new Touch[0];
+		Program.Wait(0.1f);
+		Assert.Equal("LEVEL SELECT\n\n''EYE''\nRECORD TIME - 3:59", Shown("Level Text"));
 	}
 
 	[Fact]
