@@ -278,14 +278,14 @@ public class GameControl : MonoBehaviour {
 			if(LevelSelectorObj == null) {
 				LevelSelectorObj = Instantiate(LevelSelectorAsset, new Vector3(0,1,1.975f), Quaternion.Euler(90f, 0, 0)) as GameObject;
 			}
-			StickIdle InternetExplorer = GameObject.Find("Control Idle").GetComponent<StickIdle>();
+			StickIdle stickInfo = GameObject.Find("Control Idle").GetComponent<StickIdle>();
 			LevelTextObj = GameObject.Find("Level Text");
 			
-			if(InternetExplorer.stickMove == StickIdle.direction.idle) {
+			if(stickInfo.stickMove == StickIdle.direction.idle) {
 					tapLeft = false;
 					tapRight = false;
 			}
-			if(InternetExplorer.stickMove == StickIdle.direction.left && !tapLeft) {
+			if(stickInfo.stickMove == StickIdle.direction.left && !tapLeft) {
 				tapLeft = true;
 				sfxSelect.Play();
 				LevelTextObj.GetComponent<LevelText>().levelSelected--;
@@ -293,7 +293,7 @@ public class GameControl : MonoBehaviour {
 					LevelTextObj.GetComponent<LevelText>().levelSelected = 12;
 				}
 			}
-			if(InternetExplorer.stickMove == StickIdle.direction.right && !tapRight) {
+			if(stickInfo.stickMove == StickIdle.direction.right && !tapRight) {
 				tapRight = true;
 				sfxSelect.Play();
 				LevelTextObj.GetComponent<LevelText>().levelSelected++;
