@@ -334,8 +334,8 @@ public class GameControl : MonoBehaviour {
 		}
 		if (state == gameState.playing || state == gameState.startbat) {
 			if(gameCommit) {
-				GameObject ohWell = GameObject.FindGameObjectWithTag("brick");
-				if(ohWell == null) {
+				GameObject remainingBrick = GameObject.FindGameObjectWithTag("brick");
+				if(remainingBrick == null) {
 					sfxWin.Play();
 					GameObject[] balls = GameObject.FindGameObjectsWithTag("ball");
 					foreach(GameObject ball in balls) {
