@@ -135,9 +135,9 @@ public class GameControl : MonoBehaviour {
 				SelvinexLogoObj.GetComponent<SpriteRenderer>().color = new Color(logoAnimColor,logoAnimColor,logoAnimColor);
 			}
 			if(titleAnimTimer < 35) {
-				TokenCapsulesObj = Instantiate(TokenCapsules, new Vector3(0,0,0.8f), Quaternion.identity) as GameObject;
+				TokenCapsulesObj = Instantiate(TokenCapsules, new Vector3(0,0,0.8f), Quaternion.identity);
 
-				GameObject s = Instantiate(ScoreAsset, Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject s = Instantiate(ScoreAsset, Vector3.zero, Quaternion.identity);
 				Score = s.GetComponentInChildren<Score>();
 
  				MainText.text = "\nCONTROLS\nTOUCH BAT OR JOYSTICK\n\nDESTROY THE BRIX\nTO COMPLETE THE GAME";
@@ -149,7 +149,7 @@ public class GameControl : MonoBehaviour {
 			MainText.text = "\n\nGAME OVER";
 			Bat.GetComponent<Renderer>().enabled = false;
 			IntroTextTimer = 12f;
-			TokenCapsulesObj = Instantiate(TokenCapsules, new Vector3(0,0,0.8f), Quaternion.identity) as GameObject;
+			TokenCapsulesObj = Instantiate(TokenCapsules, new Vector3(0,0,0.8f), Quaternion.identity);
 			Score.batLives = 0;
 			GameObject[] balls = GameObject.FindGameObjectsWithTag("ball");
 			foreach(GameObject ball in balls) {
@@ -181,7 +181,7 @@ public class GameControl : MonoBehaviour {
 				SelvinexLogoObj.GetComponent<SpriteRenderer>().color = new Color(0,0,0,logoAnimColor);
 			}
 			if(BrixTitleObj == null) {
-				BrixTitleObj = Instantiate(BrixTitleAsset, new Vector3(0,0,5f), Quaternion.Euler(90f,0,0)) as GameObject;
+				BrixTitleObj = Instantiate(BrixTitleAsset, new Vector3(0,0,5f), Quaternion.Euler(90f,0,0));
 			}
 			IntroTextTimer -= Time.deltaTime;
 			if(IntroTextTimer < 0) {
@@ -276,7 +276,7 @@ public class GameControl : MonoBehaviour {
 				FadeObj2.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0f);
 			}
 			if(LevelSelectorObj == null) {
-				LevelSelectorObj = Instantiate(LevelSelectorAsset, new Vector3(0,1,1.975f), Quaternion.Euler(90f, 0, 0)) as GameObject;
+				LevelSelectorObj = Instantiate(LevelSelectorAsset, new Vector3(0,1,1.975f), Quaternion.Euler(90f, 0, 0));
 			}
 			StickIdle stickInfo = GameObject.Find("Control Idle").GetComponent<StickIdle>();
 			LevelTextObj = GameObject.Find("Level Text");

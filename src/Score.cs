@@ -26,7 +26,7 @@ public class Score : MonoBehaviour
 		// bat lives
 		for (int X = 1; X < 8; X++) {
 			if (BatIcon [X] == null && X < batLives + 1) {
-				BatIcon [X] = Instantiate (BatIconAsset, new Vector3 (6, -0.25f, 10.2f + (X * 0.5f)), Quaternion.Euler (0, 90, 90)) as GameObject;
+				BatIcon [X] = Instantiate (BatIconAsset, new Vector3 (6, -0.25f, 10.2f + (X * 0.5f)), Quaternion.Euler (0, 90, 90));
 			}
 			if (BatIcon [X] != null && batLives < X) {
 				Destroy (BatIcon [X]);
