@@ -137,8 +137,7 @@ public class GameControl : MonoBehaviour {
 			if(titleAnimTimer < 35) {
 				TokenCapsulesObj = Instantiate(TokenCapsules, new Vector3(0,0,0.8f), Quaternion.identity);
 
-				GameObject s = Instantiate(ScoreAsset, Vector3.zero, Quaternion.identity);
-				Score = s.GetComponentInChildren<Score>();
+				Score = Instantiate(ScoreAsset, Vector3.zero, Quaternion.identity).GetComponentInChildren<Score>();
 
  				MainText.text = "\nCONTROLS\nTOUCH BAT OR JOYSTICK\n\nDESTROY THE BRIX\nTO COMPLETE THE GAME";
 				state = gameState.introduction;
