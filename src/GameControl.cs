@@ -312,10 +312,10 @@ public class GameControl : MonoBehaviour {
 			if(levelSelectAnim <0) {
 				levelFadeTimer = 2f;
 				state = gameState.levelstart;
-				Score.GetComponent<Score>().batLives = 2;
+				Score.batLives = 2;
 				TimerObj = GameObject.Find("Timer");
 				TimerInfo = TimerObj.GetComponent<Timer>();
-				TimerInfo.GetComponent<Timer>().levelTimerSeconds = 0;
+				TimerInfo.levelTimerSeconds = 0;
 				Destroy(LevelSelectorObj);
 				levelLoaded = false;
 			}
@@ -360,7 +360,7 @@ public class GameControl : MonoBehaviour {
 					gameCommit = false;
 					state = gameState.win;
 				}
-				else if(TimerInfo.GetComponent<Timer>().levelTimerSeconds > 600) {
+				else if(TimerInfo.levelTimerSeconds > 600) {
 					state = gameState.gameover;
 				}
 			}

@@ -27,7 +27,7 @@ public class LevelButton : MonoBehaviour {
 		levelButtons = GameObject.FindGameObjectsWithTag("level button");
 		cursors = GameObject.FindGameObjectsWithTag("cursor");
 
-		locked = Control.GetComponent<GameControl>().levelLocked[Level];
+		locked = Control.levelLocked[Level];
 		if(locked) {
 			if(Level > 4) {
 				gameObject.GetComponent<SpriteRenderer>().sprite = SpriteLocked2;
@@ -38,7 +38,7 @@ public class LevelButton : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Control.state == GameControl.gameState.levelselection && Level != LevelTextObj.GetComponent<LevelText>().levelSelected) {
+		if(Control.state == GameControl.gameState.levelselection && Level != LevelTextObj.levelSelected) {
 			GetComponent<SpriteRenderer>().sortingOrder = 6;
 			GetComponent<SpriteRenderer>().material.color = new Color(0.5f,0.5f,0.5f,1f);
 		}
@@ -56,7 +56,7 @@ public class LevelButton : MonoBehaviour {
 					}
 					else GetComponent<SpriteRenderer>().sprite = SpriteSelected;
 				}
-				if(Level == LevelTextObj.GetComponent<LevelText>().levelSelected) {
+				if(Level == LevelTextObj.levelSelected) {
 
 					GetComponentInChildren<SpriteRenderer>().enabled = true;
 
@@ -67,8 +67,8 @@ public class LevelButton : MonoBehaviour {
 				GetComponent<SpriteRenderer>().enabled = false;
 			}
 		}
- 		if(Control.state == GameControl.gameState.levelselection && Control.GetComponent<GameControl>().pressFire) {
-			if(Level == LevelTextObj.GetComponent<LevelText>().levelSelected && !locked && Input.GetMouseButtonDown(0)) {
+ 		if(Control.state == GameControl.gameState.levelselection && Control.pressFire) {
+			if(Level == LevelTextObj.levelSelected && !locked && Input.GetMouseButtonDown(0)) {
 				Control.sfxSelected.Play();
 				Control.state = GameControl.gameState.levelselected;
 				gameObject.GetComponent<SpriteRenderer>().sprite = SpriteSelected;
@@ -81,7 +81,7 @@ public class LevelButton : MonoBehaviour {
 	}
 	public void Press() {
 		if(Control.state == GameControl.gameState.levelselection) {
-			if(Level == LevelTextObj.GetComponent<LevelText>().levelSelected) {
+			if(Level == LevelTextObj.levelSelected) {
 				if(!locked) {
 					Control.sfxSelected.Play();
 					Control.state = GameControl.gameState.levelselected;
@@ -94,7 +94,7 @@ public class LevelButton : MonoBehaviour {
 			}
 			else {
 				Control.sfxSelect.Play();
-				LevelTextObj.GetComponent<LevelText>().levelSelected = Level;
+				LevelTextObj.levelSelected = Level;
 			}
 		}
 	}

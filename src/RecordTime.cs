@@ -28,17 +28,17 @@ public class RecordTime : MonoBehaviour
 	
 	void FixedUpdate ()
 	{
-		currentLevelTimerSeconds = TimerInfo.GetComponent<Timer> ().levelTimerSeconds;
+		currentLevelTimerSeconds = TimerInfo.levelTimerSeconds;
 		recordTimerSeconds = CameraObj.GetComponent<GameControl> ().levelRecordTimerSeconds [CameraObj.GetComponent<GameControl> ().currentLevel];
 
 		if (Control.state == GameControl.gameState.win) {
-			if (Control.GetComponent<GameControl> ().currentLevel < 4) {
-				Control.GetComponent<GameControl> ().levelLocked [Control.GetComponent<GameControl> ().currentLevel + 1] = false;
+			if (Control.currentLevel < 4) {
+				Control.levelLocked [Control.currentLevel + 1] = false;
 			}
 
 			if (recordTimerSeconds > currentLevelTimerSeconds) {
 				recordTimerSeconds = currentLevelTimerSeconds;
-				Control.GetComponent<GameControl> ().levelRecordTimerSeconds [Control.GetComponent<GameControl> ().currentLevel] = currentLevelTimerSeconds;
+				Control.levelRecordTimerSeconds [Control.currentLevel] = currentLevelTimerSeconds;
 			}
 		}
 

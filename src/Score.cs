@@ -78,6 +78,6 @@ public class Score : MonoBehaviour
 		if (batLives < 3) {
 			batLives++;
 		}
-		Control.GetComponent<GameControl> ().sfxExtralife.Play ();
+		Control.sfxExtralife.Play ();
 	}
 }
